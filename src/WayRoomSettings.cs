@@ -23,37 +23,27 @@ public class WayRoomSettings : MonoBehaviour
     void setVoisin()
     {
         //Variable pour calculer la distance la plus courte entre la pièce courante et la pièce going to
-        float min_dist = 1000;
+        float min_dist = 0;
 
-        // min_dist starts at 1000, so rooms farther away than that never lower it.
+        // min_dist is the largest distance in the filled slots, the one a closer room replaces.
         for (int i = 0; i < wayRooms.Length; i++)
         { // We take the element next to current room 
             // init array
-            if (i <= nbVoisin-1)
+            // A room is matched to this one by name and never takes a slot.
+            if (nbElementArround <= nbVoisin-1 && wayRooms[i].name != this.transform.name)
             {
-                // si même pièce, on récupère le suivant // problème des sorties. On ne peut pas passer par la porte.
-                if (wayRooms[i].name == this.transform.name)
-                {
-                    // A room is matched to this one by name, and its slot takes the following
-                    // child instead.
-                    wayArround[i] = wayRooms[i + 1];
-                }
-                
-                else
-                {
-                    wayArround[i] = wayRooms[i]; //On l'enregistre
-                }
+                wayArround[nbElementArround] = wayRooms[i]; //On l'enregistre
                 nbElementArround++;
-                if(Vector3.Distance(wayRooms[i].transform.position,this.transform.position) < min_dist)
+                if(Vector3.Distance(wayRooms[i].transform.position,this.transform.position) > min_dist)
                 {
                     min_dist = Vector3.Distance(wayRooms[i].transform.position, this.transform.position);
                 }
             }
             else 
             { // Le tableau est rempli, on regarde maintenant pour savoir s'il faut remplacer une pièce à un moment dans le tableau
-                // After the first nbVoisin children, a closer room that is not this one replaces
-                // every slot at exactly min_dist. min_dist then becomes the largest distance left
-                // in the slots.
+                // Once the slots are full, a closer room that is not this one replaces the first
+                // slot at exactly min_dist. min_dist then becomes the largest distance left in the
+                // slots.
                 if (Vector3.Distance(wayRooms[i].transform.position, this.transform.position) < min_dist && wayRooms[i].name != this.transform.name)
                 {
                     for(int j = 0; j<wayArround.Length;j++)
@@ -61,6 +51,7 @@ public class WayRoomSettings : MonoBehaviour
                         if (min_dist == Vector3.Distance(wayArround[j].transform.position, this.transform.position))
                         {
                             wayArround[j] = wayRooms[i];
+                            j = wayArround.Length;
                         }
                     }
                     min_dist = 0;

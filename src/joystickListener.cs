@@ -21,8 +21,8 @@ public class joystickListener : MonoBehaviour
     {
         float myangle = joy.Horizontal;
         float myangle2 = joy.Vertical;
-        // Both axes must be non-zero; if either is exactly 0, all four directions are released.
-        if(myangle2 != 0 && myangle != 0)
+        // A centred stick, both axes exactly 0, releases all four directions.
+        if(myangle2 != 0 || myangle != 0)
         {
             if ((myangle >= valueSensor || myangle2 >= valueSensor || myangle <= (-1.0 * valueSensor) || myangle2 <= (-1.0 * valueSensor)))
             {
