@@ -13,6 +13,11 @@ namespace UnityEngine
     {
         public virtual string name { get; set; }
 
+        public override string ToString()
+        {
+            return name + " (" + GetType().FullName + ")";
+        }
+
         public static GameObject Instantiate(GameObject original)
         {
             GameObject copy = Engine.Instantiate(original);
