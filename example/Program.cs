@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -62,7 +61,7 @@ public static class Program
                     Click(rest);
                     break;
                 case "type":
-                    GameObject.Find(words[1]).GetComponent<InputField>().text = string.Join(" ", words.Skip(2));
+                    Type(words[1], string.Join(" ", words.Skip(2)));
                     break;
                 case "hold":
                     Engine.Press(rest);
@@ -71,7 +70,7 @@ public static class Program
                     Engine.Release(rest);
                     break;
                 case "touch":
-                    Engine.Touch(GameObject.Find(string.Join(" ", words.Skip(1).SkipLast(2))), Point(words));
+                    Touch(string.Join(" ", words.Skip(1).SkipLast(2)), Point(words));
                     break;
                 case "drag":
                     Engine.Drag(Point(words));
@@ -87,7 +86,7 @@ public static class Program
                     break;
             }
         }
-        catch (Exception e) when (e is ArgumentException || e is FormatException || e is NullReferenceException || e is IndexOutOfRangeException)
+        catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException)
         {
             Console.WriteLine("Cannot do '" + line + "': " + e.Message);
         }
@@ -111,7 +110,39 @@ public static class Program
             Console.WriteLine("No active button named " + name);
             return;
         }
-        button.OnPointerClick(new PointerEventData());
+        Engine.Click(button.gameObject);
+    }
+
+    /// <summary>
+    /// What typing into the field does; an exception from its listeners is logged, as Unity does.
+    /// </summary>
+    static void Type(string name, string text)
+    {
+        InputField field = Engine.Active().Where(o => o.name == name).Select(o => o.GetComponent<InputField>()).FirstOrDefault(f => f != null);
+        if (field == null)
+        {
+            Console.WriteLine("No active input field named " + name);
+            return;
+        }
+        try
+        {
+            field.text = text;
+        }
+        catch (Exception e)
+        {
+            Debug.LogException(e);
+        }
+    }
+
+    static void Touch(string name, Vector2 point)
+    {
+        GameObject target = GameObject.Find(name);
+        if (target == null)
+        {
+            Console.WriteLine("No active object named " + name);
+            return;
+        }
+        Engine.Touch(target, point);
     }
 
     static IEnumerable<Button> Buttons(string name)
