@@ -98,7 +98,6 @@ public static class Scenes
         player.AddComponent<CapsuleCollider>();
         player.AddComponent<Animation>();
         PlayerMotor motor = player.AddComponent<PlayerMotor>();
-        motor.walkSpeed = 4;
         motor.runSpeed = 8;
         motor.turnStart = 1;
         World("Camera", 0, 27, 10).AddComponent<Camera>();

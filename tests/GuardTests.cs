@@ -77,7 +77,7 @@ public class GuardTests
         Assert.NotNull(Game.Find("defeat_menu"));
         game.Do("click Restart");
         Assert.Equal(1, Time.timeScale);
-        Assert.Equal(Vector3.zero.z, Game.At("Player").z);
+        Assert.Equal(0, Game.At("Player").z);
         Assert.Null(Game.Find("defeat_menu"));
         Game.Find("Player").transform.position = Game.Guard(0).transform.position;
         game.Do("wait 1.2", "click Menu");
