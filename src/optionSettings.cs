@@ -324,15 +324,19 @@ public class optionSettings : MonoBehaviour
             case 1:
                 game.UiModeValue = 2;
                 ctrl.transform.GetChild(0).GetComponent<Text>().text = strings.ui_mode_joystick;
-                buttonBox.SetActive(false);
-                joy.SetActive(true);
+                if (buttonBox != null && joy != null) {
+                    buttonBox.SetActive(false);
+                    joy.SetActive(true);
+                }
                 joyButton.SetActive(true);
                 break;
             case 2:
                 game.UiModeValue = 1;
                 ctrl.transform.GetChild(0).GetComponent<Text>().text = strings.ui_mode_button;
-                joy.SetActive(false);
-                buttonBox.SetActive(true);
+                if (buttonBox != null && joy != null) {
+                    joy.SetActive(false);
+                    buttonBox.SetActive(true);
+                }
                 joyButton.SetActive(false);
                 break;
 

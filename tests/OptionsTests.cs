@@ -79,4 +79,15 @@ public class OptionsTests
         game.Do("wait 0.5");
         Assert.Equal(stopped, Game.At("Player").z);
     }
+
+    [Fact]
+    public void ControlsModeChosenInTheMainMenuIsSavedAndOpensTheLevelWithButtons()
+    {
+        using Game game = new Game(android: true);
+        game.Do("click Options", "click Controller", "click Back");
+        Assert.Equal(1, game.Settings.UiModeValue);
+        game.Do("click Play", "click Panel_level(Clone) 1");
+        Assert.NotNull(Game.Find("buttonBox"));
+        Assert.Null(Game.Find("JoyBox"));
+    }
 }
