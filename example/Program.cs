@@ -164,12 +164,14 @@ public static class Program
         Button button = transform.GetComponent<Button>();
         Light light = transform.GetComponent<Light>();
         Animation animation = transform.GetComponent<Animation>();
+        WayRoomSettings way = transform.GetComponent<WayRoomSettings>();
         line += text != null ? " text=\"" + text.text + "\" " + text.color : "";
         line += field != null ? " field=\"" + field.text + "\"" : "";
         line += image != null ? " sprite=" + (image.sprite != null ? image.sprite.name : "none") + " " + image.color : "";
         line += button != null ? " interactable=" + button.interactable : "";
         line += light != null ? " light=" + light.color + " intensity=" + light.intensity : "";
         line += animation != null && animation.playing != null ? " playing=" + animation.playing : "";
+        line += way != null ? " nearest=" + string.Join(",", way.getVoisin().Select(room => room.name)) : "";
         Console.WriteLine(line);
         for (int i = 0; i < transform.childCount; i++)
         {

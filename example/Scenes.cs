@@ -89,7 +89,8 @@ public static class Scenes
 
     /// <summary>
     /// Walking on from the start (0, 0): the key pass at z 8, the door at z 20, the exit at z 34. A
-    /// guard patrols z 16 from x 12 to x 30 and back; the camera watches the left side of the first room.
+    /// guard patrols z 16 from x 12 to x 30 and back; the camera watches the left side of the first room;
+    /// a wall along the first room's south side hides a player behind it from every room.
     /// </summary>
     static void Level()
     {
@@ -111,6 +112,7 @@ public static class Scenes
         Room(rooms, wayRooms, "room2", 0, 19, 12, 14);
         Room(rooms, wayRooms, "room3", 0, 33, 12, 14);
         Room(rooms, wayRooms, "room4", 21, 17, 18, 14);
+        World("Wall", 0, 1, -3).AddComponent<BoxCollider>().size = new Vector3(80, 4, 1);
 
         GameObject guards = World("Ennemys", 0, 0, 0, "Ennemys");
         Guard(guards, "Guard 1", 90, new Vector3(12, 1, 16), new Vector3(30, 1, 16));

@@ -40,15 +40,14 @@ public class GuardTests
     public void ASeenPlayerIsChasedByEveryGuardThenSearchedForThenTheyPatrolAgain()
     {
         using Game game = Game.Level();
-        game.Do("hold z", "wait 2", "release z", "wait 9");
+        game.Do("hold d", "wait 0.4", "release d", "hold z", "wait 0.3", "release z", "wait 11");
         string player = Game.At("Player").ToString();
         Assert.All(new[] { Game.Guard(0), Game.Guard(1) }, guard =>
         {
             Assert.Equal(13, guard.speed);
             Assert.Equal(player, guard.destination.ToString());
         });
-        Game.Find("Player").transform.position = new Vector3(0, 1, -60);
-        game.Do("wait 5");
+        game.Do("hold s", "wait 1.2", "release s", "wait 5");
         Assert.All(new[] { Game.Guard(0), Game.Guard(1) }, guard =>
         {
             Assert.NotEqual("Walking@InPlace@Male", Playing(guard));
