@@ -102,7 +102,7 @@ public class PlayerMotor : MonoBehaviour
 
         if (Time.timeScale != 0f) {
             // pour verifier le mouvement d'une touche seulement
-            if ((Input.GetKey(inputForward) && listKeyPressed[listKeyPressed.Count - 1] == inputForward.ToUpper()) || button_pack.GetComponent<bttPhone>().getUpValue()) {
+            if ((Input.GetKey(inputForward) && listKeyPressed.Count > 0 && listKeyPressed[listKeyPressed.Count - 1] == inputForward.ToUpper()) || button_pack.GetComponent<bttPhone>().getUpValue()) {
                 if (turnForward) {
                     // All four branches move along transform.forward, because the turn branches
                     // first rotate the player to face the pressed direction.
@@ -125,7 +125,7 @@ public class PlayerMotor : MonoBehaviour
                 }
             }
 
-            if ((Input.GetKey(inputBackward) && listKeyPressed[listKeyPressed.Count - 1] == inputBackward.ToUpper()) || button_pack.GetComponent<bttPhone>().getDownValue()) {
+            if ((Input.GetKey(inputBackward) && listKeyPressed.Count > 0 && listKeyPressed[listKeyPressed.Count - 1] == inputBackward.ToUpper()) || button_pack.GetComponent<bttPhone>().getDownValue()) {
                 if (turnBackward) {
                     rb.MovePosition(transform.position + transform.forward * runSpeed * Time.deltaTime);
                     animations.Play("Running@InPlace@Male");
@@ -144,7 +144,7 @@ public class PlayerMotor : MonoBehaviour
                 }
             }
 
-            if ((Input.GetKey(inputLeft) && listKeyPressed[listKeyPressed.Count - 1] == inputLeft.ToUpper()) || button_pack.GetComponent<bttPhone>().getLeftValue()) {
+            if ((Input.GetKey(inputLeft) && listKeyPressed.Count > 0 && listKeyPressed[listKeyPressed.Count - 1] == inputLeft.ToUpper()) || button_pack.GetComponent<bttPhone>().getLeftValue()) {
                 if (turnLeft) {
                     rb.MovePosition(transform.position + transform.forward * runSpeed * Time.deltaTime);
                     animations.Play("Running@InPlace@Male");
@@ -163,7 +163,7 @@ public class PlayerMotor : MonoBehaviour
                 }
             }
 
-            if ((Input.GetKey(inputRight) && listKeyPressed[listKeyPressed.Count - 1] == inputRight.ToUpper()) || button_pack.GetComponent<bttPhone>().getRightValue()) {
+            if ((Input.GetKey(inputRight) && listKeyPressed.Count > 0 && listKeyPressed[listKeyPressed.Count - 1] == inputRight.ToUpper()) || button_pack.GetComponent<bttPhone>().getRightValue()) {
                 if (turnRight) {
                     rb.MovePosition(transform.position + transform.forward * runSpeed * Time.deltaTime);
                     animations.Play("Running@InPlace@Male");

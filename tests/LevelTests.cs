@@ -1,3 +1,4 @@
+using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -8,7 +9,12 @@ public class LevelTests
     public void ADirectionKeyFirstTurnsThePlayerThenMovesItAndTheCameraFollows()
     {
         using Game game = Game.Level();
+        TextWriter console = System.Console.Out;
+        StringWriter log = new StringWriter();
+        System.Console.SetOut(log);
         game.Do("hold d", "wait 0.0167");
+        System.Console.SetOut(console);
+        Assert.DoesNotContain("Exception", log.ToString());
         Transform player = Game.Find("Player").transform;
         Assert.Equal(0, player.position.x);
         Assert.True(player.forward.x > 0.99f);
