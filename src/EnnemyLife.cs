@@ -168,7 +168,7 @@ public class EnnemyLife : MonoBehaviour {
                 StartCoroutine(activeCanvas());
             }
 
-            Color color = new Color(253, 3, 0);
+            Color color = new Color(253f / 255, 3f / 255, 0);
             ambientLight.color = color;
             ambientLight.intensity = 0.005f;
 

@@ -63,7 +63,7 @@ public class Exit : MonoBehaviour
 
             //Mettre le jeu en arrière plan
             Time.timeScale = 0;
-            Color myColor = new Color(24, 19, 207); //Bleu trop bien
+            Color myColor = new Color(24f / 255, 19f / 255, 207f / 255); //Bleu trop bien
             ambientLight.color = myColor;
             ambientLight.intensity = 0.005f;
 

@@ -69,8 +69,8 @@ public class GuardTests
         game.Do("wait 0.5");
         Assert.Equal(0, Time.timeScale);
         Assert.Null(Game.Find("Pause"));
-        Assert.Equal(253, Game.Get<Light>("Ambient light").color.r);
-        Assert.All(GameObject.FindGameObjectsWithTag("Light"), lamp => Assert.Equal(253, lamp.GetComponent<Light>().color.r));
+        Assert.Equal(253f / 255, Game.Get<Light>("Ambient light").color.r);
+        Assert.All(GameObject.FindGameObjectsWithTag("Light"), lamp => Assert.Equal(253f / 255, lamp.GetComponent<Light>().color.r));
         Assert.Null(Game.Find("defeat_menu"));
         game.Do("wait 0.6");
         Assert.NotNull(Game.Find("defeat_menu"));

@@ -95,7 +95,7 @@ public class LevelTests
         using Game game = Game.Level();
         game.Do("hold z", "wait 6");
         Assert.Equal(0, Time.timeScale);
-        Assert.Equal(207, Game.Get<Light>("Ambient light").color.b);
+        Assert.Equal(207f / 255, Game.Get<Light>("Ambient light").color.b);
         Assert.Contains("\"finish\":\"yes\"", game.Saved("lvl1.txt"));
         Assert.True(Game.Get<Button>("Next level").interactable);
         game.Do("release z", "click Next level");
