@@ -20,16 +20,16 @@ public class canvasVictory : MonoBehaviour
 
     void Start()
     {
-        // Level data is read as JSON from streaming assets: lvlInfo gives the count, and lvl1 to
-        // lvlN hold each level.
-        string filePath = Application.streamingAssetsPath + "/lvlList/lvlInfo";
-        string contentOfFile = File.ReadAllText(filePath);
+        // Level data is read as JSON from Resources/StreamingAssets: lvlInfo gives the count, and
+        // lvl1 to lvlN hold each level.
+        string filePath = "StreamingAssets/lvlList/lvlInfo";
+        string contentOfFile = Resources.Load<TextAsset>(filePath).text;
         LevelInfo result = JsonUtility.FromJson<LevelInfo>(contentOfFile);
         Level[] listLevel = new Level[result.nbLevel];
 
         for (int i = 0; i < result.nbLevel; i++) {
-            filePath = Application.streamingAssetsPath + "/lvlList/lvl" + (i+1);
-            contentOfFile = File.ReadAllText(filePath);
+            filePath = "StreamingAssets/lvlList/lvl" + (i+1);
+            contentOfFile = Resources.Load<TextAsset>(filePath).text;
             Level lvl = JsonUtility.FromJson<Level>(contentOfFile);
             // The current level is found by matching its scene field against the active scene
             // name.

@@ -71,11 +71,6 @@ namespace UnityEngine
         public static string persistentDataPath = Path.Combine(Environment.CurrentDirectory, "data");
         public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
 
-        public static string streamingAssetsPath
-        {
-            get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); }
-        }
-
         public static void Quit()
         {
             Engine.quit = true;
