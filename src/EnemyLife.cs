@@ -23,7 +23,7 @@ public class EnemyLife : MonoBehaviour
     private bool isWalking;
     private bool isFollowingPlayer;
 
-    private static bool playerIsInFieldOfView;
+    private bool playerIsInFieldOfView;
     private Animation animations;
     private NavMeshAgent agent;
     private GameObject player;
@@ -51,7 +51,7 @@ public class EnemyLife : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        Time.timeScale = 0.3f;
+        Time.timeScale = 1f;
         
         // At least one waypoint is required.
         nextWayPoint = ensWays[0];
@@ -72,6 +72,11 @@ public class EnemyLife : MonoBehaviour
                 playerInFieldOfView();
             }
             
+        }
+        else if (playerIsInFieldOfView)
+        {
+            playerIsInFieldOfView = false;
+            iaNetwork.setPlayerInfieldOfView(false);
         }
 
         // Runs every frame, so the shared view flag picks chase or patrol on each frame.
@@ -120,10 +125,11 @@ public class EnemyLife : MonoBehaviour
             isFollowingPlayer = true;
             isWalking = false;
         }
-        else
+        else if (isFollowingPlayer)
         { // He escape to us !! argh
             isFollowingPlayer = false;
             isWalking = true;
+            agent.SetDestination(nextWayPoint.position);
         }
 
     }
@@ -158,6 +164,7 @@ public class EnemyLife : MonoBehaviour
     //Detecte si le joueur est visible
     private void playerInFieldOfView()
     {
+        playerIsInFieldOfView = false;
         // maxAngle applies on either side of forward.
         float fAngle = Vector3.Angle(player.transform.position - transform.position, this.transform.forward);
         //If the angle is respected
@@ -170,13 +177,18 @@ public class EnemyLife : MonoBehaviour
             // If we cross some objects that the ennemy can't see. But we are OP
             if (Physics.Raycast(transform.position, normalization, out RaycastHit hit, 20))
             {
-                // A hit on anything else leaves the view flag unchanged; only a clear miss or a
-                // wide angle clears it.
+                // A hit on anything else, a clear miss or a wide angle clears the view flag.
                 if (hit.transform.name == "Player")
                 {
                     Debug.Log("JOUEUR EN VUE");
+                    playerIsInFieldOfView = true;
+                    iaNetwork.setLastPositionPlayer(player.transform.position);
                     iaNetwork.setPlayerInfieldOfView(true);
                     iaNetwork.setPlayerDetected(true);
+                }
+                else
+                {
+                    iaNetwork.setPlayerInfieldOfView(false);
                 }
             }
             else
