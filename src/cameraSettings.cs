@@ -3,11 +3,11 @@ using UnityEngine;
 public class cameraSettings : MonoBehaviour
 {
     // Start is called before the first frame update
-    private Transform randomPlayer;
+    private Transform firstEnnemy;
     void Start()
     {
         // Only the first child of the object tagged Ennemys is alerted.
-        randomPlayer = GameObject.FindGameObjectWithTag("Ennemys").transform.GetChild(0);
+        firstEnnemy = GameObject.FindGameObjectWithTag("Ennemys").transform.GetChild(0);
     }
 
     // Update is called once per frame
@@ -26,7 +26,7 @@ public class cameraSettings : MonoBehaviour
             if(inFieldOfView(other.transform))
             { // déclencher la poursuite
                 Debug.Log("Joueur détecté");
-                randomPlayer.GetComponent<EnnemyLife>().setPlayerDetected(other.transform);
+                firstEnnemy.GetComponent<EnnemyLife>().setPlayerDetected(other.transform);
             }
             else
             {

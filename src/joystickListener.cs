@@ -19,12 +19,12 @@ public class joystickListener : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        float myangle = joy.Horizontal;
-        float myangle2 = joy.Vertical;
+        float horizontal = joy.Horizontal;
+        float vertical = joy.Vertical;
         // A centred stick, both axes exactly 0, releases all four directions.
-        if(myangle2 != 0 || myangle != 0)
+        if(vertical != 0 || horizontal != 0)
         {
-            if ((myangle >= valueSensor || myangle2 >= valueSensor || myangle <= (-1.0 * valueSensor) || myangle2 <= (-1.0 * valueSensor)))
+            if ((horizontal >= valueSensor || vertical >= valueSensor || horizontal <= (-1.0 * valueSensor) || vertical <= (-1.0 * valueSensor)))
             {
                 bool modUp = false;
                 bool modDown = false;
@@ -32,9 +32,9 @@ public class joystickListener : MonoBehaviour
                 bool modRight = false;
                 // Signs pick one horizontal and one vertical candidate; the values become
                 // magnitudes for the comparison below.
-                if (myangle < 0)
+                if (horizontal < 0)
                 {
-                    myangle *= (-1);
+                    horizontal *= (-1);
                     modLeft = true;
 
                 }
@@ -43,9 +43,9 @@ public class joystickListener : MonoBehaviour
                     modRight = true;
                 }
 
-                if (myangle2 < 0)
+                if (vertical < 0)
                 {
-                    myangle2 *= (-1);
+                    vertical *= (-1);
                     modDown = true;
                 }
                 else
@@ -57,7 +57,7 @@ public class joystickListener : MonoBehaviour
                 // Horizontal -0.5 and Vertical 0.4 give left.
                 if(modUp && modLeft)
                 {
-                    if(myangle > myangle2)
+                    if(horizontal > vertical)
                     {
                         modUp = false;
                     }
@@ -68,7 +68,7 @@ public class joystickListener : MonoBehaviour
                 }
                 else if(modUp && modRight)
                 {
-                    if (myangle > myangle2)
+                    if (horizontal > vertical)
                     {
                         modUp = false;
 
@@ -80,7 +80,7 @@ public class joystickListener : MonoBehaviour
                 }
                 else if(modDown && modRight)
                 {
-                    if (myangle > myangle2)
+                    if (horizontal > vertical)
                     {
                         modDown = false;
 
@@ -93,7 +93,7 @@ public class joystickListener : MonoBehaviour
                 else
                 {
                     // This branch is the down-and-left case.
-                    if (myangle > myangle2)
+                    if (horizontal > vertical)
                     {
                         modDown = false;
 

@@ -82,8 +82,8 @@ public class selectLevel : MonoBehaviour {
             strings = JsonUtility.FromJson<GameString>(itemsJson.text);
             bool isLock = false;
             ensLevel[i] = level;
-            GameObject test = Instantiate(Resources.Load<GameObject>("Prefabs/UI/Panel_level"));
-            Debug.Log(test);
+            GameObject panelLevel = Instantiate(Resources.Load<GameObject>("Prefabs/UI/Panel_level"));
+            Debug.Log(panelLevel);
             string str_difficulty = "";
             switch (level.difficulty) {
                 case 1:
@@ -99,31 +99,31 @@ public class selectLevel : MonoBehaviour {
 
             string str_state = "";
             Debug.Log("image/lvlPicture/" + level.picture);
-            test.transform.GetChild(0).GetComponent<Image>().sprite = Resources.Load<Sprite>("image/lvlPicture/" + level.picture);
-            test.transform.GetChild(1).GetComponent<Text>().text = strings.panelLevel_name + " " + level.lvlName;
-            test.transform.GetChild(2).GetComponent<Text>().text = strings.panelLevel_difficulty +" : " + str_difficulty;
+            panelLevel.transform.GetChild(0).GetComponent<Image>().sprite = Resources.Load<Sprite>("image/lvlPicture/" + level.picture);
+            panelLevel.transform.GetChild(1).GetComponent<Text>().text = strings.panelLevel_name + " " + level.lvlName;
+            panelLevel.transform.GetChild(2).GetComponent<Text>().text = strings.panelLevel_difficulty +" : " + str_difficulty;
 
             // A level with a previous entry is locked while the level just before it in the list
             // is unfinished; the first level must have previous set to "none" or ensLevel[-1]
             // throws.
             if (level.previous != "none" && ensLevel[i - 1].finish == "no") {
-                test.transform.GetChild(3).GetComponent<Text>().text = strings.panelLevel_state + " : " + strings.panelLevel_state_3;
-                test.GetComponent<Image>().color = new Color(255, 0, 0);
+                panelLevel.transform.GetChild(3).GetComponent<Text>().text = strings.panelLevel_state + " : " + strings.panelLevel_state_3;
+                panelLevel.GetComponent<Image>().color = new Color(255, 0, 0);
                 isLock = true;
             } else if (level.finish == "no") {
-                test.transform.GetChild(3).GetComponent<Text>().text = strings.panelLevel_state + " : " + strings.panelLevel_state_1;
+                panelLevel.transform.GetChild(3).GetComponent<Text>().text = strings.panelLevel_state + " : " + strings.panelLevel_state_1;
             } else {
-                test.transform.GetChild(3).GetComponent<Text>().text = strings.panelLevel_state + " : " + strings.panelLevel_state_2;
+                panelLevel.transform.GetChild(3).GetComponent<Text>().text = strings.panelLevel_state + " : " + strings.panelLevel_state_2;
             }
 
             // Locked panels get no click listener, so they cannot load a scene.
             if (!isLock) {
                 Debug.Log("Niveau jouable");
-                test.GetComponent<Button>().onClick.AddListener(() => LOAD_LEVEL(level.scene, level));
+                panelLevel.GetComponent<Button>().onClick.AddListener(() => LOAD_LEVEL(level.scene, level));
             }
             // Reset scale after parenting so the panel keeps its prefab size under the layout.
-            test.transform.SetParent(content.transform);
-            test.transform.localScale = new Vector3(1, 1, 1);
+            panelLevel.transform.SetParent(content.transform);
+            panelLevel.transform.localScale = new Vector3(1, 1, 1);
 
         }
         Debug.Log("Create lvlList finish ");
