@@ -250,8 +250,6 @@ public class EnnemyLife : MonoBehaviour {
                         // The destination is updated only every interval-th frame (3) to limit
                         // path recalculation.
                         if(Time.frameCount % interval == 0) {
-                            Quaternion targetRotation = Quaternion.LookRotation(player.transform.position - transform.position);
-                            Quaternion tmp = Quaternion.RotateTowards(transform.rotation, targetRotation, turnSpeed * Time.deltaTime);
 
                             InstantlyTurn(player.transform.position);
                             agent.SetDestination(player.transform.position);
@@ -278,8 +276,6 @@ public class EnnemyLife : MonoBehaviour {
                 if (agent.speed != runSpeed) {
                     agent.speed = runSpeed;
                 }
-                Quaternion targetRotation = Quaternion.LookRotation(lastPosPlayer - transform.position);
-                Quaternion tmp = Quaternion.RotateTowards(transform.rotation, targetRotation, turnSpeed * Time.deltaTime);
                 InstantlyTurn(lastPosPlayer);
                 agent.SetDestination(lastPosPlayer);
                 
@@ -307,8 +303,6 @@ public class EnnemyLife : MonoBehaviour {
                     // Within 0.4 units of the last position, the 10 second search timer starts. It
                     // runs only once because searching turns true.
                     if (Vector3.Distance(lastPosPlayer, transform.position) >= 0.4f) {
-                        Quaternion targetRotation = Quaternion.LookRotation(lastPosPlayer - transform.position);
-                        Quaternion tmp = Quaternion.RotateTowards(transform.rotation, targetRotation, turnSpeed * Time.deltaTime);
                         InstantlyTurn(lastPosPlayer);
                         agent.SetDestination(lastPosPlayer);
                         animations.Play("Running@InPlace@Male");

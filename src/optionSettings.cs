@@ -31,7 +31,6 @@ public class optionSettings : MonoBehaviour
         lightIntensityTitle = GameObject.Find("intensityTitle");
         languageChange = false;
         
-        MainMenuScript mainMenu = MonoBehaviour.FindObjectOfType<MainMenuScript>();
 
         // The file must exist before LoadGameSettings, since File.ReadAllText throws when it is
         // missing.

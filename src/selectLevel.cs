@@ -132,7 +132,6 @@ public class selectLevel : MonoBehaviour {
     // Start is called before the first frame update
     void Start() {
         applicationPath = Application.persistentDataPath;
-        MainMenuScript mainMenu = MonoBehaviour.FindObjectOfType<MainMenuScript>();
         content = GameObject.FindGameObjectWithTag("contentSelectLevel");
 
         // Level files are copied only when lvlInfo.txt is missing, so later changes to the bundled
